@@ -180,6 +180,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 					if (cfgGrps != null) 
 					{
 						report("Importing Realm configuration");
+						importRealmConfig(cfgGrps);
 						report("Imported Realm configuration");
 					} 
 					else 
@@ -776,6 +777,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                 {
                 } 
             }
+            node.setACLs(acl);
 		}
 
 		/// <summary>
@@ -1064,7 +1066,6 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                                 Console.WriteLine(e.Message);
                             }
                         }
-                    }
                             ChannelPermissionSet perms = chan.ChannelPermissionSet;
                             foreach (ChannelGroupACLEntry entry in perms.ChannelGroupACLEntry)
                             {
@@ -1082,6 +1083,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                                     Console.WriteLine(e.Message);
                                 }
                             }
+                    }
 
                     if (nChan == null) 
                     {
@@ -1574,24 +1576,24 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                                 Console.WriteLine(e.Message);
                             }
                         }
-                    }
-                    QueuePermissionSet perms = q.QueuePermissionSet;
-                    foreach (QueueGroupACLEntry gEntry in perms.QueueGroupACLEntry)
-                    {
-                        nChannelACLEntry nGentry = createQueueGroupACLEntry(gEntry);
-                        try 
+                        QueuePermissionSet perms = q.QueuePermissionSet;
+                        foreach (QueueGroupACLEntry gEntry in perms.QueueGroupACLEntry)
                         {
-                            acl.add(nGentry);
-                            acl.notifyObservers(nGentry);
-                        } 
-                        catch (nDuplicateACLEntryException e1) 
-                        {
-                            acl.replace(nGentry);
-                            acl.notifyObservers(nGentry);
-                        }
-                        catch (Exception e) 
-                        {
-                            Console.WriteLine(e.Message);
+                            nChannelACLEntry nGentry = createQueueGroupACLEntry(gEntry);
+                            try 
+                            {
+                                acl.add(nGentry);
+                                acl.notifyObservers(nGentry);
+                            } 
+                            catch (nDuplicateACLEntryException e1) 
+                            {
+                                acl.replace(nGentry);
+                                acl.notifyObservers(nGentry);
+                            }
+                            catch (Exception e) 
+                            {
+                                Console.WriteLine(e.Message);
+                            }
                         }
                     }
 
@@ -1884,6 +1886,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         {
                             iface1 = (nSocketInterface) iStatus.getInterface();
                             importViaList(iface.InterfacePermissionSet.InterfaceACLEntry, iface1);
+                            importViaGroupList(iface.InterfacePermissionSet.InterfaceGroupACLEntry, iface1);
                         }
                     }
                 }
@@ -1899,6 +1902,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         {
                             iface1 = (nHTTPInterface) iStatus.getInterface();
                             importViaList(iface.InterfacePermissionSet.InterfaceACLEntry, iface1);
+                            importViaGroupList(iface.InterfacePermissionSet.InterfaceGroupACLEntry, iface1);
                         }
                     }
                 }
@@ -1914,6 +1918,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         {
                             iface1 = (nSSLInterface) iStatus.getInterface();
                             importViaList(iface.InterfacePermissionSet.InterfaceACLEntry, iface1);
+                            importViaGroupList(iface.InterfacePermissionSet.InterfaceGroupACLEntry, iface1);
                         }
                     }
                 }
@@ -1930,6 +1935,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         {
                             iface1 = (nHTTPSInterface) iStatus.getInterface();
                             importViaList(iface.InterfacePermissionSet.InterfaceACLEntry, iface1);
+                            importViaGroupList(iface.InterfacePermissionSet.InterfaceGroupACLEntry, iface1);
                         }
                     }
                 }
@@ -1994,6 +2000,45 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
             {
                 throw x;
             }
+		}
+
+		/// <summary>
+		/// Adds the group entries to the VIA list of the specified interface
+		/// </summary>
+		/// <param name="entries">
+		/// The group entries to add to the VIA list
+		/// </param>
+		/// <param name="iface">
+		/// The interface on which to apply the VIA list
+		/// </param>
+		private void importViaGroupList(InterfaceGroupACLEntry[] entries, nInterface iface) 
+        {
+            if (entries == null || entries.Length == 0) 
+            {
+                return;
+            }
+            nACL acl = iface.getViaList();
+            if (acl==null) 
+            {
+                acl = nRealmNode.createACL();
+            }
+            foreach (InterfaceGroupACLEntry entry in entries)
+            {
+                try 
+                {
+                    nACLEntry aclEntry = createInterfaceGroupACLEntry(entry);
+                    acl.add(aclEntry);
+                    acl.notifyObservers(aclEntry);
+                } 
+                catch (nDuplicateACLEntryException) 
+                {
+                    // skip duplicates
+                } 
+                catch (nAdminIllegalArgumentException) 
+                {
+                }
+            }
+            iface.setViaList(acl);
 		}
 
 		/// <summary>
@@ -2362,7 +2407,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 		{
 			System.Console.WriteLine("Usage ...\n");
 			System.Console.WriteLine("nimportrealmxml <rname> <file_name>\n");
-			System.Console.WriteLine("<Optional Arguments> -all -realmacl -realmcfg -channels -channeacls -queues -queueacls -interfaces -datagroups\n");
+			System.Console.WriteLine("<Optional Arguments> -all -realmacl -realmcfg -channels -channelacls -queues -queueacls -interfaces -datagroups\n");
 		}
 		
 		/// <summary>
