@@ -260,7 +260,7 @@ namespace com.lanritro.nirvana.client
 	{
 		public bool getHonorCapacityWhenFull()
 		{
-			return values.ContainsKey("HonorCapacityWhenFull") && (bool) values["HonorCapacityWhenFull"];
+			return (bool) values.GetValueOrDefault("HonorCapacityWhenFull", false);
 		}
 
 		public void setHonorCapacityWhenFull(bool honor)

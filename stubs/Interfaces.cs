@@ -289,7 +289,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 		public String getKeyStore()
 		{
-			return values.ContainsKey("KeyStore") ? (String) values["KeyStore"] : null;
+			return (String) values.GetValueOrDefault("KeyStore");
 		}
 
 		public void setTrustStore(String path)
@@ -299,7 +299,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 		public String getTrustStore()
 		{
-			return values.ContainsKey("TrustStore") ? (String) values["TrustStore"] : null;
+			return (String) values.GetValueOrDefault("TrustStore");
 		}
 
 		public void setEnabledCiphers(String[] ciphers, bool all)

@@ -133,7 +133,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 		public nNode findNode(String name)
 		{
-			return server.nodes.ContainsKey(name) ? server.nodes[name] : null;
+			return server.nodes.GetValueOrDefault(name);
 		}
 
 		public nNode findNode(String name, bool wait)

@@ -48,7 +48,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 		public nACLEntry find(String key)
 		{
-			return entries.ContainsKey(key) ? entries[key] : null;
+			return entries.GetValueOrDefault(key);
 		}
 
 		public void replace(nACLEntry entry)
@@ -294,7 +294,7 @@ namespace com.lanritro.nirvana.nAdminAPI
 
 		public nSecurityGroup getGroup(String name)
 		{
-			return server.groups.ContainsKey(name) ? server.groups[name] : null;
+			return server.groups.GetValueOrDefault(name);
 		}
 
 		public void registerGroupMember(nSecurityGroup group, nSubject member)
