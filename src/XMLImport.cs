@@ -112,7 +112,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 
 				// The whole file is deserialised into the root realm object before anything is
 				// changed on the server. A malformed file therefore changes nothing.
-				StreamReader reader = new StreamReader(fileName);
+				using StreamReader reader = new StreamReader(fileName);
 				XmlSerializer ser = new XmlSerializer(typeof(NirvanaRealm));
                 realm = (NirvanaRealm) ser.Deserialize(reader);
 
@@ -127,9 +127,9 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 
 				if (realmAcl) 
 				{
-					RealmACLEntry[] list = realm. RealmPermissionSet.RealmACLEntry;
+					RealmACLEntry[] list = realm. RealmPermissionSet?.RealmACLEntry;
 
-					if (list!=null) 
+					if (list!=null || realm. RealmPermissionSet?.RealmGroupACLEntry!=null) 
 					{  
 						report("Importing Realm ACLs");
 						importRealmACL(list);
@@ -257,20 +257,6 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 						importInterfaceViaList(iSet);
 					}
 					report("Imported Interface VIA configuration");
-				}
-				if (cluster) 
-				{
-					ClusterEntry[] entries = realm.ClusterSet;
-					if (entries != null) 
-					{
-						report("Importing Cluster configuration");
-						importClusters(entries, node);
-						report("Imported Cluster configuration");
-					} 
-					else 
-					{
-						report("No cluster configuration to load");
-					}
 				}
 				
 			} 
@@ -604,11 +590,11 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         String rname = entry.rname;
                         String mountPoint = entry.mountpoint;
 
-                        // An empty rname stops the whole method, not just this entry. Any entries
-                        // after it are never added.
+                        // An entry with an empty rname is skipped, and the entries after it are
+                        // still added.
                         if (rname.Equals(""))
                         {
-                            return;
+                            continue;
                         }
                         // A mount point without a leading slash gets one. For example, "sub/area"
                         // becomes "/sub/area". A null or empty mount point is left unset.
@@ -1030,15 +1016,14 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         nAttr.setPublishKeys(nKeys);
                     }
 
-                    nLeafNode nChan = null;
+                    // The second argument to findNode is false. Whether the topic already
+                    // exists decides between updating its ACL and creating the topic with a
+                    // fresh ACL.
+                    nLeafNode nChan = (nLeafNode) node.findNode(nAttr.getName(), false);
                     nACL acl = null;
                     if (channelAcls)
                     {
-                        ChannelACLEntry[] acls = chan.ChannelPermissionSet.ChannelACLEntry;
-                        // The second argument to findNode is false. Whether the topic already
-                        // exists decides between updating its ACL and creating the topic with a
-                        // fresh ACL.
-                        nChan = (nLeafNode) node.findNode(nAttr.getName(), false);
+                        ChannelACLEntry[] acls = chan.ChannelPermissionSet?.ChannelACLEntry;
                         if (nChan != null) 
                         {
                             acl = ((nLeafNode) nChan).getACLs();
@@ -1066,7 +1051,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                                 Console.WriteLine(e.Message);
                             }
                         }
-                            ChannelPermissionSet perms = chan.ChannelPermissionSet;
+                            ChannelPermissionSet perms = chan.ChannelPermissionSet ?? new ChannelPermissionSet();
                             foreach (ChannelGroupACLEntry entry in perms.ChannelGroupACLEntry)
                             {
                                 nChannelACLEntry nentry = createChannelGroupACLEntry(entry);
@@ -1187,7 +1172,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                                                 } catch (Exception e1) 
                                                 {
                                                     Console.WriteLine("join error for [" +from.getAbsolutePath() +"]  >  [" + to.getAbsolutePath() + "]");
-                                                    Console.WriteLine(e.Message);
+                                                    Console.WriteLine(e1.Message);
                                                 }
                                             } 
                                             else 
@@ -1538,14 +1523,13 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                     nChannelAttributes nAttr = createChanAttributes(q.ChannelAttributesEntry);
                     createStoreProperties(nAttr, q.StorePropertiesEntry);
 
-                    nLeafNode nQ = null;
+                    nLeafNode nQ = (nLeafNode) node.findNode(nAttr.getName(), false);
                     nACL acl = null;
                     if (queueAcls) 
                     {
-                        QueueACLEntry[] acls = q.QueuePermissionSet.QueueACLEntry;
+                        QueueACLEntry[] acls = q.QueuePermissionSet?.QueueACLEntry;
                         // Queue ACL handling mirrors topics. An existing queue keeps its ACL as
                         // the base, and a missing queue starts from an empty ACL.
-                        nQ = (nLeafNode) node.findNode(nAttr.getName(), false);
                         acl = null;
                         if (nQ != null) 
                         {
@@ -1576,7 +1560,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                                 Console.WriteLine(e.Message);
                             }
                         }
-                        QueuePermissionSet perms = q.QueuePermissionSet;
+                        QueuePermissionSet perms = q.QueuePermissionSet ?? new QueuePermissionSet();
                         foreach (QueueGroupACLEntry gEntry in perms.QueueGroupACLEntry)
                         {
                             nChannelACLEntry nGentry = createQueueGroupACLEntry(gEntry);
@@ -1671,28 +1655,27 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
             //MULTICAST SECURITY CONFIGURETION
             RealmMulticastSecurityConfigurationEntry securityRef = entry.RealmMulticastSecurityConfigurationEntry;
             RealmMulticastSecurityConfigurationEntryCRCtype crc = securityRef.CRCtype;
-            // The CRC type maps to 0 through 3 in the order NONE, CRC, MD5, SHA. An unmatched
-            // value leaves the library default.
-            if (crc.Equals("NONE"))
+            // The CRC type maps to 0 through 3 in the order NONE, CRC, MD5, SHA.
+            if (crc == RealmMulticastSecurityConfigurationEntryCRCtype.NONE)
                 multicastConfig.setCRCType((byte) 0);
-            else if (crc.Equals("CRC"))
+            else if (crc == RealmMulticastSecurityConfigurationEntryCRCtype.CRC)
                 multicastConfig.setCRCType((byte) 1);
-            else if (crc.Equals("MD5"))
+            else if (crc == RealmMulticastSecurityConfigurationEntryCRCtype.MD5)
                 multicastConfig.setCRCType((byte) 2);
-            else if (crc.Equals("SHA"))
+            else if (crc == RealmMulticastSecurityConfigurationEntryCRCtype.SHA)
                 multicastConfig.setCRCType((byte) 3);
             
             
             RealmMulticastSecurityConfigurationEntryEncryptionlevel enc =  securityRef.encryptionlevel;
             // The encryption level maps to 0 through 3 in the order NONE, AES-128, AES-192,
-            // AES-256. An unmatched value leaves the default.
-            if (enc.Equals("NONE"))
+            // AES-256.
+            if (enc == RealmMulticastSecurityConfigurationEntryEncryptionlevel.NONE)
                 multicastConfig.setEncryptionLevel((byte) 0);
-            else if (enc.Equals("AES-128"))
+            else if (enc == RealmMulticastSecurityConfigurationEntryEncryptionlevel.AES128)
                 multicastConfig.setEncryptionLevel((byte) 1);
-            else if (enc.Equals("AES-192"))
+            else if (enc == RealmMulticastSecurityConfigurationEntryEncryptionlevel.AES192)
                 multicastConfig.setEncryptionLevel((byte) 2);
-            else if (enc.Equals("AES-256"))
+            else if (enc == RealmMulticastSecurityConfigurationEntryEncryptionlevel.AES256)
                 multicastConfig.setEncryptionLevel((byte) 3);
                             
             multicastConfig.setRotateEncryptionKeyTime((int) securityRef.RotateEncryptionKeyTime);
@@ -1704,11 +1687,11 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
             RealmMulticastAdvancedConfigurationEntryACKmode ack = advancedref.ACKmode;
             // The acknowledgement mode maps to 0 through 2 in the order ACK-WINDOW, NACK-WINDOW,
             // BROADCAST.
-            if (ack.Equals("ACK-WINDOW"))
+            if (ack == RealmMulticastAdvancedConfigurationEntryACKmode.ACKWINDOW)
                 multicastConfig.setMode((byte) 0);
-            else if (ack.Equals("NACK-WINDOW"))
+            else if (ack == RealmMulticastAdvancedConfigurationEntryACKmode.NACKWINDOW)
                 multicastConfig.setMode((byte) 1);
-            else if (ack.Equals("BROADCAST"))
+            else if (ack == RealmMulticastAdvancedConfigurationEntryACKmode.BROADCAST)
                 multicastConfig.setMode((byte) 2);
             
             multicastConfig.setKeepAliveInterval((int) advancedref.KeepAliveInterval);
@@ -1885,8 +1868,8 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         if (iStatus != null) 
                         {
                             iface1 = (nSocketInterface) iStatus.getInterface();
-                            importViaList(iface.InterfacePermissionSet.InterfaceACLEntry, iface1);
-                            importViaGroupList(iface.InterfacePermissionSet.InterfaceGroupACLEntry, iface1);
+                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, iface1);
+                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, iface1);
                         }
                     }
                 }
@@ -1901,8 +1884,8 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         if (iStatus != null) 
                         {
                             iface1 = (nHTTPInterface) iStatus.getInterface();
-                            importViaList(iface.InterfacePermissionSet.InterfaceACLEntry, iface1);
-                            importViaGroupList(iface.InterfacePermissionSet.InterfaceGroupACLEntry, iface1);
+                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, iface1);
+                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, iface1);
                         }
                     }
                 }
@@ -1917,8 +1900,8 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         if (iStatus != null) 
                         {
                             iface1 = (nSSLInterface) iStatus.getInterface();
-                            importViaList(iface.InterfacePermissionSet.InterfaceACLEntry, iface1);
-                            importViaGroupList(iface.InterfacePermissionSet.InterfaceGroupACLEntry, iface1);
+                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, iface1);
+                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, iface1);
                         }
                     }
                 }
@@ -1934,8 +1917,8 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         if (iStatus != null) 
                         {
                             iface1 = (nHTTPSInterface) iStatus.getInterface();
-                            importViaList(iface.InterfacePermissionSet.InterfaceACLEntry, iface1);
-                            importViaGroupList(iface.InterfacePermissionSet.InterfaceGroupACLEntry, iface1);
+                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, iface1);
+                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, iface1);
                         }
                     }
                 }

@@ -23,25 +23,6 @@ namespace com.lanritro.nirvana.nAdminAPI.xml
 	}
 
 	/// <summary>
-	/// An element whose text is its value, equal to a string with the same text
-	/// </summary>
-	public class XmlTextValue
-	{
-		[XmlText]
-		public String Value;
-
-		public override bool Equals(Object obj)
-		{
-			return obj is String ? obj.Equals(Value) : base.Equals(obj);
-		}
-
-		public override int GetHashCode()
-		{
-			return Value == null ? 0 : Value.GetHashCode();
-		}
-	}
-
-	/// <summary>
 	/// A security group with its subjects and the groups it references
 	/// </summary>
 	public class RealmSecurityGroup
@@ -287,15 +268,26 @@ namespace com.lanritro.nirvana.nAdminAPI.xml
 	/// <summary>
 	/// The CRC type of a multicast configuration: NONE, CRC, MD5 or SHA
 	/// </summary>
-	public class RealmMulticastSecurityConfigurationEntryCRCtype : XmlTextValue
+	public enum RealmMulticastSecurityConfigurationEntryCRCtype
 	{
+		NONE,
+		CRC,
+		MD5,
+		SHA
 	}
 
 	/// <summary>
 	/// The encryption level of a multicast configuration: NONE, AES-128, AES-192 or AES-256
 	/// </summary>
-	public class RealmMulticastSecurityConfigurationEntryEncryptionlevel : XmlTextValue
+	public enum RealmMulticastSecurityConfigurationEntryEncryptionlevel
 	{
+		NONE,
+		[XmlEnum("AES-128")]
+		AES128,
+		[XmlEnum("AES-192")]
+		AES192,
+		[XmlEnum("AES-256")]
+		AES256
 	}
 
 	/// <summary>
@@ -329,8 +321,13 @@ namespace com.lanritro.nirvana.nAdminAPI.xml
 	/// <summary>
 	/// The acknowledgement mode of a multicast configuration: ACK-WINDOW, NACK-WINDOW or BROADCAST
 	/// </summary>
-	public class RealmMulticastAdvancedConfigurationEntryACKmode : XmlTextValue
+	public enum RealmMulticastAdvancedConfigurationEntryACKmode
 	{
+		[XmlEnum("ACK-WINDOW")]
+		ACKWINDOW,
+		[XmlEnum("NACK-WINDOW")]
+		NACKWINDOW,
+		BROADCAST
 	}
 
 	/// <summary>

@@ -165,6 +165,18 @@ namespace com.lanritro.nirvana.nAdminAPI.apps.tests
 			Assert.Equal(2, realm.acl.entries.Count);
 		}
 
+		[Fact]
+		public void RealmAclOfGroupEntriesAloneIsCommittedAndAnAbsentOneIsReported()
+		{
+			import("<RealmPermissionSet><RealmGroupACLEntry groupname='operators' connectToRealm='true' /></RealmPermissionSet>", "-realmacl");
+			Assert.Equal(new[] { "operators" }, realm.acl.entries.Keys);
+
+			String output = import("<RealmSet><RealmEntry name='r1' rname='nsp://h1:1' /></RealmSet>", "-realmacl", "-realms");
+			Assert.Empty(errors(output));
+			Assert.Contains("No realm permissins to load", output);
+			Assert.Equal(new[] { "r1" }, realm.knownRealms.Select(r => r.name));
+		}
+
 		private String cluster(String member)
 		{
 			return "<ClusterSet><ClusterEntry name='c1'><ClusterMember name='m1' rname='" + rname + "' /><ClusterMember name='m2' rname='" + member + "' />"
@@ -177,6 +189,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps.tests
 			String member = "nsp://otherhost:" + nextPort++;
 			String output = import(cluster(member), "-cluster");
 			Assert.Empty(errors(output));
+			Assert.Single(output.Split('\n'), line => line.StartsWith("realm: cluster created"));
 			nClusterNode c1 = realm.clusters["c1"];
 			Assert.Same(c1, nRealmServer.realms[member].clusters["c1"]);
 			Assert.Equal(new[] { rname, member }, c1.members);
@@ -204,10 +217,10 @@ namespace com.lanritro.nirvana.nAdminAPI.apps.tests
 		}
 
 		[Fact]
-		public void EmptyRnameStopsTheKnownRealms()
+		public void EmptyRnameSkipsOnlyItsKnownRealm()
 		{
 			import("<RealmSet><RealmEntry name='r1' rname='nsp://h1:1' /><RealmEntry name='r2' rname='' /><RealmEntry name='r3' rname='nsp://h3:3' /></RealmSet>", "-realms");
-			Assert.Equal(new[] { "r1" }, realm.knownRealms.Select(r => r.name));
+			Assert.Equal(new[] { "r1", "r3" }, realm.knownRealms.Select(r => r.name));
 		}
 
 		[Fact]
@@ -261,18 +274,17 @@ namespace com.lanritro.nirvana.nAdminAPI.apps.tests
 		}
 
 		[Theory]
-		[InlineData("NONE", "NONE", "ACK-WINDOW", 0)]
-		[InlineData("CRC", "AES-128", "NACK-WINDOW", 1)]
-		[InlineData("MD5", "AES-192", "BROADCAST", 2)]
-		[InlineData("SHA", "AES-256", "none", 3)]
-		[InlineData("crc", "AES128", "ack-window", -1)]
-		public void MulticastCrcEncryptionAndAckModeAreMapped(String crc, String encryption, String ack, int expected)
+		[InlineData("NONE", "NONE", "ACK-WINDOW", 0, 0)]
+		[InlineData("CRC", "AES-128", "NACK-WINDOW", 1, 1)]
+		[InlineData("MD5", "AES-192", "BROADCAST", 2, 2)]
+		[InlineData("SHA", "AES-256", "BROADCAST", 3, 2)]
+		public void MulticastCrcEncryptionAndAckModeAreMapped(String crc, String encryption, String ack, int expected, int mode)
 		{
 			import("<RealmInterfaces>" + multicast(crc, encryption, ack) + "</RealmInterfaces>", "-interfaces");
 			nSettings mc = realm.multicast.Single();
-			Assert.Equal(expected < 0 ? null : (Object) (byte) expected, mc.values.GetValueOrDefault("CRCType"));
-			Assert.Equal(expected < 0 ? null : (Object) (byte) expected, mc.values.GetValueOrDefault("EncryptionLevel"));
-			Assert.Equal(expected < 0 || expected > 2 ? null : (Object) (byte) expected, mc.values.GetValueOrDefault("Mode"));
+			Assert.Equal((byte) expected, mc.values.GetValueOrDefault("CRCType"));
+			Assert.Equal((byte) expected, mc.values.GetValueOrDefault("EncryptionLevel"));
+			Assert.Equal((byte) mode, mc.values.GetValueOrDefault("Mode"));
 		}
 
 		[Fact]
@@ -305,10 +317,10 @@ namespace com.lanritro.nirvana.nAdminAPI.apps.tests
 		public void ViaListsGetUserAndGroupEntries()
 		{
 			String via = "<InterfacePermissionSet><InterfaceACLEntry name='alice' host='h1' /><InterfaceGroupACLEntry groupname='operators' /></InterfacePermissionSet>";
-			String output = importWith("a\nb\nc\n", "<RealmInterfaces><RealmNSPInterface><RealmNSPInterfaceEntry>" + socket("nsp0", 1) + via + "</RealmNSPInterfaceEntry></RealmNSPInterface>"
+			String output = importWith("a\nb\nc\n", "<RealmInterfaces><RealmNSPInterface><RealmNSPInterfaceEntry>" + socket("nsp0", 1) + "</RealmNSPInterfaceEntry><RealmNSPInterfaceEntry>" + socket("nsp1", 5) + via + "</RealmNSPInterfaceEntry></RealmNSPInterface>"
 				+ "<RealmNHPSInterface><RealmNHPSInterfaceEntry>" + ssl("nhps0", 4, "") + via.Replace("alice", "bob") + "</RealmNHPSInterfaceEntry></RealmNHPSInterface></RealmInterfaces>", "-interfaces", "-via");
 			Assert.Empty(errors(output));
-			Assert.Equal(new[] { "alice@h1", "operators" }, iface("nsp0").viaList.entries.Keys);
+			Assert.Equal(new[] { "alice@h1", "operators" }, iface("nsp1").viaList.entries.Keys);
 			Assert.Equal(new[] { "bob@h1", "operators" }, iface("nhps0").viaList.entries.Keys);
 		}
 
@@ -361,6 +373,16 @@ namespace com.lanritro.nirvana.nAdminAPI.apps.tests
 		}
 
 		[Fact]
+		public void TopicAndQueueWithoutPermissionSetAreCreatedWithAnEmptyAcl()
+		{
+			String output = import("<ChannelSet><ChannelEntry><ChannelAttributesEntry name='/t' type='RELIABLE_TYPE' /></ChannelEntry></ChannelSet><QueueSet><QueueEntry><ChannelAttributesEntry name='/q' type='PERSISTENT_TYPE' /></QueueEntry></QueueSet>",
+				"-channels", "-channelacls", "-queues", "-queueacls");
+			Assert.Empty(errors(output));
+			Assert.Empty(node("/t").acl.entries);
+			Assert.Empty(node("/q").acl.entries);
+		}
+
+		[Fact]
 		public void ExistingTopicAndQueueGetTheirAclUpdatedAndAreNotCreatedAgain()
 		{
 			String queuePermissions = "<QueueACLEntry name='bob' host='h2' pop='true' />";
@@ -377,6 +399,12 @@ namespace com.lanritro.nirvana.nAdminAPI.apps.tests
 			Assert.Same(q, node("/q"));
 			Assert.Equal(new[] { "bob@h2", "operators" }, q.acl.entries.Keys);
 			Assert.Equal(false, q.acl.entries["bob@h2"].values["Pop"]);
+
+			output = import("<ChannelSet>" + topic("/t", "RELIABLE_TYPE", "") + "</ChannelSet>" + queue("/q", "") + "<DataGroupSet><DataGroupEntry><DataGroupAttributesEntry name='g' /></DataGroupEntry></DataGroupSet>", "-channels", "-queues", "-datagroups");
+			Assert.Empty(errors(output));
+			Assert.DoesNotContain("created: {", output);
+			Assert.Same(t, node("/t"));
+			Assert.True(realm.dataGroups.ContainsKey("g"));
 		}
 
 		private static String joined(int hopcount, String filter, String purge)
