@@ -367,7 +367,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 		{
 			// All the work, including connecting, reading the file and importing, happens inside
 			// the constructor.
-			XMLImport import = new XMLImport(args);
+			new XMLImport(args);
 		}
 
 		/// <summary>
@@ -1026,7 +1026,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         ChannelACLEntry[] acls = chan.ChannelPermissionSet?.ChannelACLEntry;
                         if (nChan != null) 
                         {
-                            acl = ((nLeafNode) nChan).getACLs();
+                            acl = nChan.getACLs();
                         } 
                         else 
                         {
@@ -1252,8 +1252,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 
 				if (current.getHonorCapacityWhenFull() != attribs.HonorCapacityWhenFull) 
 				{
-					nStoreProperties newProps = nAttr.getProperties();
-					newProps.setHonorCapacityWhenFull(attribs.HonorCapacityWhenFull);
+					nAttr.getProperties().setHonorCapacityWhenFull(attribs.HonorCapacityWhenFull);
 				}
 
 				nAttr.getProperties().setSyncOnEachWrite(attribs.SyncOnEachWrite);
@@ -1261,13 +1260,11 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 				nAttr.getProperties().setSyncMaxBatchSize(attribs.SyncMaxBatchSize);
 				if (attribs.ClientMergeEngineClassname != null) 
 				{
-					nStoreProperties newProps = nAttr.getProperties();
-					newProps.setClientMergeEngineClassname(attribs.ClientMergeEngineClassname);
+					nAttr.getProperties().setClientMergeEngineClassname(attribs.ClientMergeEngineClassname);
 				}
 				if (attribs.FanoutArchiveTarget != null) 
 				{
-					nStoreProperties newProps = nAttr.getProperties();
-					newProps.setFanoutArchiveTarget(attribs.FanoutArchiveTarget);
+					nAttr.getProperties().setFanoutArchiveTarget(attribs.FanoutArchiveTarget);
 				}
 				nAttr.getProperties().setCacheOnReload(attribs.CacheOnReload);
 
@@ -1533,7 +1530,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         acl = null;
                         if (nQ != null) 
                         {
-                            acl = ((nLeafNode) nQ).getACLs();
+                            acl = nQ.getACLs();
                         } 
                         else 
                         {
@@ -1657,26 +1654,26 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
             RealmMulticastSecurityConfigurationEntryCRCtype crc = securityRef.CRCtype;
             // The CRC type maps to 0 through 3 in the order NONE, CRC, MD5, SHA.
             if (crc == RealmMulticastSecurityConfigurationEntryCRCtype.NONE)
-                multicastConfig.setCRCType((byte) 0);
+                multicastConfig.setCRCType(0);
             else if (crc == RealmMulticastSecurityConfigurationEntryCRCtype.CRC)
-                multicastConfig.setCRCType((byte) 1);
+                multicastConfig.setCRCType(1);
             else if (crc == RealmMulticastSecurityConfigurationEntryCRCtype.MD5)
-                multicastConfig.setCRCType((byte) 2);
+                multicastConfig.setCRCType(2);
             else if (crc == RealmMulticastSecurityConfigurationEntryCRCtype.SHA)
-                multicastConfig.setCRCType((byte) 3);
+                multicastConfig.setCRCType(3);
             
             
             RealmMulticastSecurityConfigurationEntryEncryptionlevel enc =  securityRef.encryptionlevel;
             // The encryption level maps to 0 through 3 in the order NONE, AES-128, AES-192,
             // AES-256.
             if (enc == RealmMulticastSecurityConfigurationEntryEncryptionlevel.NONE)
-                multicastConfig.setEncryptionLevel((byte) 0);
+                multicastConfig.setEncryptionLevel(0);
             else if (enc == RealmMulticastSecurityConfigurationEntryEncryptionlevel.AES128)
-                multicastConfig.setEncryptionLevel((byte) 1);
+                multicastConfig.setEncryptionLevel(1);
             else if (enc == RealmMulticastSecurityConfigurationEntryEncryptionlevel.AES192)
-                multicastConfig.setEncryptionLevel((byte) 2);
+                multicastConfig.setEncryptionLevel(2);
             else if (enc == RealmMulticastSecurityConfigurationEntryEncryptionlevel.AES256)
-                multicastConfig.setEncryptionLevel((byte) 3);
+                multicastConfig.setEncryptionLevel(3);
                             
             multicastConfig.setRotateEncryptionKeyTime((int) securityRef.RotateEncryptionKeyTime);
             multicastConfig.setRotateEncryptionKeyCount((int) securityRef.RotateEnryptionKeyWait);
@@ -1688,11 +1685,11 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
             // The acknowledgement mode maps to 0 through 2 in the order ACK-WINDOW, NACK-WINDOW,
             // BROADCAST.
             if (ack == RealmMulticastAdvancedConfigurationEntryACKmode.ACKWINDOW)
-                multicastConfig.setMode((byte) 0);
+                multicastConfig.setMode(0);
             else if (ack == RealmMulticastAdvancedConfigurationEntryACKmode.NACKWINDOW)
-                multicastConfig.setMode((byte) 1);
+                multicastConfig.setMode(1);
             else if (ack == RealmMulticastAdvancedConfigurationEntryACKmode.BROADCAST)
-                multicastConfig.setMode((byte) 2);
+                multicastConfig.setMode(2);
             
             multicastConfig.setKeepAliveInterval((int) advancedref.KeepAliveInterval);
             // The packet TTL is narrowed to short and the traffic class to byte. Values outside
