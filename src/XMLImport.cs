@@ -605,13 +605,13 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 
                         String[] rNames = {rname};
 
-                        nSession nSession = rnode.getSession();
+                        nSession session = rnode.getSession();
                         nRealm realm = new nRealm(name, rNames);
                         if (mountPoint!=null && !mountPoint.Equals("")) 
                         {
                             realm.setMountPoint(mountPoint);
                         }
-                        nSession.addRealm(realm);
+                        session.addRealm(realm);
                     } 
                     catch (Exception x) 
                     {
@@ -667,18 +667,18 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                 SecurityGroupReferenceEntry[] refs = group.SecurityGroupReferenceEntry;
                 if (refs != null)
                 {
-                    foreach (SecurityGroupReferenceEntry rBack in refs)
+                    foreach (SecurityGroupReferenceEntry refEntry in refs)
                     {
                         try
                         {
-                            nSecurityGroup reference = sgMgr.getGroup(rBack.groupname);
+                            nSecurityGroup reference = sgMgr.getGroup(refEntry.groupname);
                             // A referenced group that has not been registered yet is created on
                             // demand, so references do not depend on the order of groups in the
                             // file.
                             if (reference == null)
                             {
-                                sgMgr.registerSecurityGroup(rBack.groupname);
-                                reference = sgMgr.getGroup(rBack.groupname);
+                                sgMgr.registerSecurityGroup(refEntry.groupname);
+                                reference = sgMgr.getGroup(refEntry.groupname);
                             }
                             sgMgr.registerGroupMember(curGroup, reference);
                         }
@@ -1247,10 +1247,10 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 				// A freshly built nChannelAttributes provides the library default. The
 				// honor-capacity flag is written only when the file's value differs from that
 				// default.
-				nChannelAttributes attrib = new nChannelAttributes();
-				nStoreProperties current = attrib.getProperties();
+				nChannelAttributes defaultAttrs = new nChannelAttributes();
+				nStoreProperties defaults = defaultAttrs.getProperties();
 
-				if (current.getHonorCapacityWhenFull() != attribs.HonorCapacityWhenFull) 
+				if (defaults.getHonorCapacityWhenFull() != attribs.HonorCapacityWhenFull) 
 				{
 					nAttr.getProperties().setHonorCapacityWhenFull(attribs.HonorCapacityWhenFull);
 				}
@@ -1680,8 +1680,8 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
             multicastConfig.setUniqueSessionIDSize((int) securityRef.SessionIDSize);
             
             //MULTICAST ADVANCED CONFIGURATION
-            RealmMulticastAdvancedConfigurationEntry advancedref = entry.RealmMulticastAdvancedConfigurationEntry;
-            RealmMulticastAdvancedConfigurationEntryACKmode ack = advancedref.ACKmode;
+            RealmMulticastAdvancedConfigurationEntry advancedRef = entry.RealmMulticastAdvancedConfigurationEntry;
+            RealmMulticastAdvancedConfigurationEntryACKmode ack = advancedRef.ACKmode;
             // The acknowledgement mode maps to 0 through 2 in the order ACK-WINDOW, NACK-WINDOW,
             // BROADCAST.
             if (ack == RealmMulticastAdvancedConfigurationEntryACKmode.ACKWINDOW)
@@ -1691,18 +1691,18 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
             else if (ack == RealmMulticastAdvancedConfigurationEntryACKmode.BROADCAST)
                 multicastConfig.setMode(2);
             
-            multicastConfig.setKeepAliveInterval((int) advancedref.KeepAliveInterval);
+            multicastConfig.setKeepAliveInterval((int) advancedRef.KeepAliveInterval);
             // The packet TTL is narrowed to short and the traffic class to byte. Values outside
             // those ranges wrap.
-            multicastConfig.setTTL((short) advancedref.PacketTTL);
-            multicastConfig.setTrafficClass((byte) advancedref.TrafficClass);
-            multicastConfig.setFlusherInterval((int) advancedref.FlusherInterval);
-            multicastConfig.setAckWindowSize((int) advancedref.AckWindowsize);
-            multicastConfig.setUnAckedWindowSize((int) advancedref.UnackedWindowsize);
-            multicastConfig.setPacketSize((int) advancedref.PacketSize);
-            multicastConfig.setMaxOutstandingPackets((int) advancedref.ReceiverOutstandingPacketSize);
-            multicastConfig.setOutstandingPacketsQueueSize((int) advancedref.SenderOutstandingPacketSize);
-            multicastConfig.setPeakRate((int) advancedref.PeakDetectionRate);
+            multicastConfig.setTTL((short) advancedRef.PacketTTL);
+            multicastConfig.setTrafficClass((byte) advancedRef.TrafficClass);
+            multicastConfig.setFlusherInterval((int) advancedRef.FlusherInterval);
+            multicastConfig.setAckWindowSize((int) advancedRef.AckWindowsize);
+            multicastConfig.setUnAckedWindowSize((int) advancedRef.UnackedWindowsize);
+            multicastConfig.setPacketSize((int) advancedRef.PacketSize);
+            multicastConfig.setMaxOutstandingPackets((int) advancedRef.ReceiverOutstandingPacketSize);
+            multicastConfig.setOutstandingPacketsQueueSize((int) advancedRef.SenderOutstandingPacketSize);
+            multicastConfig.setPeakRate((int) advancedRef.PeakDetectionRate);
 			return multicastConfig;
 		}
 
@@ -1750,8 +1750,8 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                     for (int i = 0; i < nspIFlist.Length; i++) 
                     {
                         RealmNSPInterfaceEntry iface = nspIFlist[i];
-                        nSocketInterface smIface = createSocketInterface(iface);
-                        iMgr.addInterface(smIface);
+                        nSocketInterface socketIface = createSocketInterface(iface);
+                        iMgr.addInterface(socketIface);
                     }
                 }
                 //SOCKET HTTP INTERFACES
@@ -1793,8 +1793,8 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                     for (int i = 0; i < nspsIFlist.Length; i++) 
                     {
                         RealmNSPSInterfaceEntry iface = nspsIFlist[i];
-                        nSSLInterface smIface = createSSLInterface(iface);
-                        iMgr.addInterface(smIface);
+                        nSSLInterface sslIface = createSSLInterface(iface);
+                        iMgr.addInterface(sslIface);
                     }
                 }
                 //SOCKET HTTPS INTERFACES
@@ -1861,12 +1861,12 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         // Names that are not found are skipped, which is why interfaces are
                         // imported before VIA lists.
                         nInterfaceStatus iStatus = iMgr.findInterface(iface.RealmInterface.name);
-                        nSocketInterface iface1 = null;
+                        nSocketInterface realmIface = null;
                         if (iStatus != null) 
                         {
-                            iface1 = (nSocketInterface) iStatus.getInterface();
-                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, iface1);
-                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, iface1);
+                            realmIface = (nSocketInterface) iStatus.getInterface();
+                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, realmIface);
+                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, realmIface);
                         }
                     }
                 }
@@ -1877,12 +1877,12 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                     {
                         RealmNHPInterfaceEntry iface = ifaces[i];
                         nInterfaceStatus iStatus = iMgr.findInterface(iface.RealmInterface.name);
-                        nHTTPInterface iface1 = null;
+                        nHTTPInterface realmIface = null;
                         if (iStatus != null) 
                         {
-                            iface1 = (nHTTPInterface) iStatus.getInterface();
-                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, iface1);
-                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, iface1);
+                            realmIface = (nHTTPInterface) iStatus.getInterface();
+                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, realmIface);
+                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, realmIface);
                         }
                     }
                 }
@@ -1893,12 +1893,12 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                     {
                         RealmNSPSInterfaceEntry iface = nspsIFlist[i];
                         nInterfaceStatus iStatus = iMgr.findInterface(iface.RealmInterface.name);
-                        nSSLInterface iface1 = null;
+                        nSSLInterface realmIface = null;
                         if (iStatus != null) 
                         {
-                            iface1 = (nSSLInterface) iStatus.getInterface();
-                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, iface1);
-                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, iface1);
+                            realmIface = (nSSLInterface) iStatus.getInterface();
+                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, realmIface);
+                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, realmIface);
                         }
                     }
                 }
@@ -1910,12 +1910,12 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         RealmNHPSInterfaceEntry iface = nhpsifaces[i];
 
                         nInterfaceStatus iStatus = iMgr.findInterface(iface.RealmInterface.name);
-                        nHTTPSInterface iface1 = null;
+                        nHTTPSInterface realmIface = null;
                         if (iStatus != null) 
                         {
-                            iface1 = (nHTTPSInterface) iStatus.getInterface();
-                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, iface1);
-                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, iface1);
+                            realmIface = (nHTTPSInterface) iStatus.getInterface();
+                            importViaList(iface.InterfacePermissionSet?.InterfaceACLEntry, realmIface);
+                            importViaGroupList(iface.InterfacePermissionSet?.InterfaceGroupACLEntry, realmIface);
                         }
                     }
                 }
@@ -2106,8 +2106,8 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
                         List<nCustomHeader>custom = new List<nCustomHeader>();
                         for (int counter = 0; counter < headers.Length; counter++) 
                         {
-                            CustomHeadersConfigEntryType type = headers[counter];
-                            nCustomHeader nHeader = new nCustomHeader(type.Key, type.Value, type.UserAgents);
+                            CustomHeadersConfigEntryType header = headers[counter];
+                            nCustomHeader nHeader = new nCustomHeader(header.Key, header.Value, header.UserAgents);
                             custom.Add(nHeader);
                         }
                         hiface.setCustomHeaders(custom);
