@@ -335,10 +335,10 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
 		}
     
 		/// <summary>
-		/// Converts the DataGroupAttributesEntry to a nConflationAttributes
+		/// Converts the ConflationAttributesEntry to a nConflationAttributes
 		/// </summary>
 		/// <param name="caentry">
-		/// DataGroupAttributesEntry to convert
+		/// ConflationAttributesEntry to convert
 		/// </param>
 		/// <returns>
 		/// converted nConflationAttributes
@@ -2381,7 +2381,7 @@ namespace com.lanritro.nirvana.nAdminAPI.apps
             }
         }
 		/// <summary>
-		/// Prints usage statement for the nimportxmlconfig command
+		/// Prints usage statement for the nimportrealmxml command
 		/// </summary>
 		private static void Usage()
 		{
